@@ -17,7 +17,7 @@ namespace UnityEngine
         {
             GameObject root = original as GameObject ?? (original as Component).gameObject;
             Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-            foreach (GameObject old in GameObject.Scene.Where(g => g.transform.IsUnder(root.transform)).ToList())
+            foreach (GameObject old in root.Tree())
             {
                 GameObject copy = new GameObject(old.name);
                 copy.SetActive(old == root || old.activeSelf);
@@ -68,6 +68,9 @@ namespace UnityEngine
         public void SetActive(bool value) => activeSelf = value;
         public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
         public T GetComponent<T>() => Components.OfType<T>().FirstOrDefault();
+
+        // This object and those under it
+        internal List<GameObject> Tree() => Scene.Where(g => g.transform.IsUnder(transform)).ToList();
 
         internal Component Add(Component component)
         {
@@ -175,7 +178,7 @@ namespace UnityEngine
             {
                 if (obj is GameObject gameObject)
                 {
-                    foreach (GameObject gone in GameObject.Scene.Where(g => g.transform.IsUnder(gameObject.transform)).ToList())
+                    foreach (GameObject gone in gameObject.Tree())
                     {
                         GameObject.Scene.Remove(gone);
                         gone.Components.ForEach(c => c.OnDestroyed());
