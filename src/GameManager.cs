@@ -111,7 +111,8 @@ public class GameManager : NetworkBehaviour
     {
         AddressInput = AddressInputField.GetComponent<TMP_InputField>().text;
         PortInput = PortInputField.GetComponent<TMP_InputField>().text;
-        NetworkManagerGameObject.GetComponent<UnityTransport>().SetConnectionData(AddressInput , ushort.Parse(PortInput), null);
+        ushort.TryParse(PortInput, out ushort Port);
+        NetworkManagerGameObject.GetComponent<UnityTransport>().SetConnectionData(AddressInput , Port, null);
     }
 
     [Rpc(SendTo.Server)]

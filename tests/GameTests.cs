@@ -59,6 +59,8 @@ public class GameTests
     public void AddressAndPortReachTheTransport()
     {
         Scene.AddressField.text = "localhost";
+        Scene.Manager.OnValueChanged();
+        Assert.Equal("localhost", Scene.Transport.Address);
         Scene.PortField.text = "7777";
         Scene.Manager.OnValueChanged();
         Assert.Equal("localhost", Scene.Transport.Address);
