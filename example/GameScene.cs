@@ -58,6 +58,12 @@ public class GameScene
             .Where(Text => Text.activeSelf).Select(Text => Text.GetComponent<TMP_Text>().text);
     }
 
+    // The inventory's stacks, a name and a quantity each
+    public IEnumerable<string> Stacks()
+    {
+        return Inventory.Items.Select(Item => Item.GetName() + " " + Item.GetQuantity());
+    }
+
     // Sets a private serialized field, as the scene file would
     public static void Set(object Target, string Field, object Value)
     {

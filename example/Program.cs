@@ -36,5 +36,5 @@ while ((Line = Console.ReadLine()) != null)
     StandIn.RunFrame();
     Console.Write(Scene.GameInfoText.text + (Scene.ExtraInfoImage.activeSelf ? Scene.ExtraInfoText.text : ""));
     Console.Write(string.Concat(Scene.Prompts().Select(Prompt => Prompt + "\n")));
-    Console.Write(string.Concat(Scene.Inventory.Items.Select(Item => Item.GetName() + " " + Item.GetQuantity() + "\n")));
+    Console.Write(string.Concat(Scene.Stacks().Select(Stack => Stack + "\n")));
 }

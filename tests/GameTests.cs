@@ -22,12 +22,13 @@ public class InventoryTests
     [Fact]
     public void PickUpStacksTheSameNameAndMakesANewEntryForAnother()
     {
-        InventoryManager Inventory = new GameScene().Inventory;
+        GameScene Scene = new GameScene();
+        InventoryManager Inventory = Scene.Inventory;
         InventoryItem Seeds = new InventoryItem("Seed", 3);
         Inventory.PickUpItem(Seeds);
         Inventory.PickUpItem(new InventoryItem("Seed", 2));
         Inventory.PickUpItem(new InventoryItem("Clippers", 1));
-        Assert.Equal(new[] { "Seed 5", "Clippers 1" }, GameTests.Names(Inventory));
+        Assert.Equal(new[] { "Seed 5", "Clippers 1" }, Scene.Stacks());
         Assert.Equal(3, Seeds.GetQuantity());
     }
 }
@@ -38,8 +39,6 @@ public class GameTests
     GameScene Scene = new GameScene();
 
     NetworkObject[] Spawned => Scene.Network.SpawnManager.SpawnedObjects.Values.ToArray();
-
-    public static string[] Names(InventoryManager Inventory) => Inventory.Items.Select(Item => Item.GetName() + " " + Item.GetQuantity()).ToArray();
 
     void Host()
     {
@@ -146,7 +145,7 @@ public class GameTests
         Assert.Equal(new[] { "Seed[3X]", "Clippers[2X]" }, Scene.Prompts());
         StandIn.Press(KeyCode.F);
         StandIn.RunFrame();
-        Assert.Equal(new[] { "Seed 3", "Clippers 2" }, Names(Scene.Inventory));
+        Assert.Equal(new[] { "Seed 3", "Clippers 2" }, Scene.Stacks());
         Assert.Equal(new[] { "Clippers", "Product" }, Spawned.Skip(1).Select(Object => Object.GetComponent<InteractBlock>().TheStoredItem.GetName()));
     }
 }
