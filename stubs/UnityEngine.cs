@@ -197,14 +197,14 @@ namespace UnityEngine
         // Private methods and those of a base class count; an exception is printed and the frame goes on
         static void Call(MonoBehaviour behaviour, string name)
         {
-            Type type = behaviour.GetType();
-            while (type != typeof(MonoBehaviour) && type.GetMethod(name, Object.Declared) == null)
+            MethodInfo method = null;
+            for (Type type = behaviour.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
             {
-                type = type.BaseType;
+                method = type.GetMethod(name, Object.Declared);
             }
             try
             {
-                type.GetMethod(name, Object.Declared)?.Invoke(behaviour, null);
+                method?.Invoke(behaviour, null);
             }
             catch (TargetInvocationException ex)
             {
